@@ -339,7 +339,7 @@ namespace UnityEngine {
 		}
 
 		public static void Box(Rect position, string text) {
-			Draw("Box", position, "", text);
+			Draw("Box", position, null, text);
 		}
 
 		public static bool Button(Rect position, string text, GUIStyle style) {
@@ -352,7 +352,7 @@ namespace UnityEngine {
 		}
 
 		static void Draw(string kind, Rect position, string name, string text) {
-			Engine.gui.Add((kind + " " + position + " " + name + " " + text.Replace("\n", "\\n")).TrimEnd());
+			Engine.gui.Add(string.Join(" ", new[] { kind, position.ToString(), name, text.Replace("\n", "\\n") }.Where(part => !string.IsNullOrEmpty(part))));
 		}
 	}
 
