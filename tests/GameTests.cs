@@ -29,6 +29,12 @@ public class GameTests {
 		return Run("tap 345 732");
 	}
 
+	/// <summary>From a new start to the stage in play.</summary>
+	static void Playing(int stage) {
+		ToStage(stage);
+		Run(StartButton);
+	}
+
 	static Enemy[] Enemies() {
 		return Object.FindObjectsOfType(typeof(Enemy)).Cast<Enemy>().ToArray();
 	}
@@ -203,8 +209,7 @@ public class GameTests {
 	[InlineData(3, 1)]
 	[InlineData(4, 0)]
 	public void CharacterSlotsOpenWithTheStage(int stage, int locked) {
-		ToStage(stage);
-		Run(StartButton);
+		Playing(stage);
 		Assert.Equal(locked, Count(Run("wait 0.1"), "playerLockStyle"));
 	}
 
@@ -234,16 +239,14 @@ public class GameTests {
 
 	[Fact]
 	public void Job10_DragOnTheLeftHalfTurnsTheView() {
-		ToStage(1);
-		Run(StartButton);
+		Playing(1);
 		Assert.Contains("view: yaw -39 pitch -10", Run("drag 256 300 100 260"));
 		Assert.Contains("view: yaw -39 pitch -10", Run("drag 700 300 600 200"));
 	}
 
 	[Fact]
 	public void Job11_FireKillsTheEnemyInTheLineOfFire() {
-		ToStage(1);
-		Run(StartButton);
+		Playing(1);
 		Enemy[] enemies = Enemies();
 		AimAt(enemies[0], 5);
 		Run(Fire, "wait 0.5");
@@ -261,8 +264,7 @@ public class GameTests {
 
 	[Fact]
 	public void Job12_ZoomTogglesAndStepsTheScope() {
-		ToStage(1);
-		Run(StartButton);
+		Playing(1);
 		Assert.Contains("fov 25", Run("tap 90 665"));
 		Assert.Contains("fov 60", Run("tap 90 665"));
 		Assert.Contains("fov 15", Run("tap 90 665"));
@@ -272,8 +274,7 @@ public class GameTests {
 	[InlineData(false, "Advertisement.Show", "HZVideoAd.show")]
 	[InlineData(true, "HZVideoAd.show", "Advertisement.Show")]
 	public void Job13_PauseFreezesTimeAndShowsAVideo(bool heyzapReady, string shown, string notShown) {
-		ToStage(1);
-		Run(StartButton);
+		Playing(1);
 		HZVideoAd.available = heyzapReady;
 		try {
 			string pause = Run(Pause, "wait 60");
@@ -313,8 +314,7 @@ public class GameTests {
 
 	[Fact]
 	public void Job15_VictoryAfterOneSecondThenNextUnlocksTheNextStage() {
-		ToStage(1);
-		Run(StartButton);
+		Playing(1);
 		string kills = KillAll();
 		Assert.DoesNotContain("missionTexture", kills);
 		Run(Pause, "wait 3", "tap 249 434");
@@ -331,8 +331,7 @@ public class GameTests {
 
 	[Fact]
 	public void LastStageOffersNoNext() {
-		ToStage(8);
-		Run(StartButton);
+		Playing(8);
 		KillAll();
 		string won = Run("wait 1.1");
 		Assert.DoesNotContain("nextButton", won);
