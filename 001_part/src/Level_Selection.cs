@@ -26,8 +26,8 @@ public class Level_Selection : MonoBehaviour {
 	
 	public virtual void Start()
     {
-		// Play_FxSound is sent to this object, so the scene must contain a Sound component.
-		sound = (Sound) FindObjectOfType(typeof(Sound));
+		// Play_FxSound is sent to the persistent Sound object, which the main menu brings.
+		sound = Sound.GetInstance();
 		// Requested on entry so an interstitial can be ready when Loader shows one. The scene
 		// needs an object named Admob.
 		GameObject.Find("Admob").SendMessage("RequestInterstitial", 0.5f);

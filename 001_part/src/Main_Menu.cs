@@ -40,8 +40,9 @@ public class Main_Menu : MonoBehaviour {
 		missionNumber = 1;
 		TOTAL_LEVELS = 5;
 		
-		// Looks up the persistent Sound object, which carries over between scenes.
-		sound = (Sound)FindObjectOfType(typeof(Sound));
+		// Takes the persistent Sound object, which carries over between scenes, and not a copy that
+		// this scene brings and Sound.Awake has only marked for destruction.
+		sound = Sound.GetInstance();
 		
 	}
 	
