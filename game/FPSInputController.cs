@@ -331,10 +331,10 @@ public class FPSInputController : MonoBehaviour {
 	
 		
 		if(!game_pause && !level_Complete && !game_Over){
-    			GUI.DrawTexture (new Rect(0.0f, 120.5f, 200*1.025f, 20f), (Texture)bgHealth);
+    			GUI.DrawTexture (new Rect(0.0f, 120.5f, 200*1.025f, 20f), bgHealth);
     			// The bar's width in reference pixels equals health. At 200 health it fills 200 of
     			// the 205-pixel background, starting 2 pixels in.
-    			GUI.DrawTexture (new Rect(2.0f, 120.5f, health, 20f), (Texture)health_Bar);
+    			GUI.DrawTexture (new Rect(2.0f, 120.5f, health, 20f), health_Bar);
 		}
 	}
 	
