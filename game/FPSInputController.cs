@@ -224,7 +224,7 @@ public class FPSInputController : MonoBehaviour {
 				GameObject.Find ("Admob").GetComponent<GoogleMobileAdsDemoScript>().ShowInterstitial();
 			}
 		GUI.DrawTexture(new Rect(0, 0, originalWidth, originalHeight), bgGameOver);
-		GUI.DrawTexture(new Rect(0, 140, 1024,512), gameOverTexture);
+		GUI.DrawTexture(new Rect(0, 140, originalWidth,512), gameOverTexture);
 			if(PlayerPrefs.GetInt("SelectLevel")<=4){
 			GUI.Label (new Rect (180,530,100,100), "Enemies Moved to Next Sector", labelTextStyle);
 			GUI.Label (new Rect (230,580,100,100), "Stop them before they Escaped!",labelTextStyle);}
@@ -268,7 +268,7 @@ public class FPSInputController : MonoBehaviour {
 		if(game_pause){
 			
 			GUI.DrawTexture(new Rect(0, 0, originalWidth, originalHeight), bgGameOver);
-			GUI.DrawTexture(new Rect(0, 140, 1024, 512), bgPause);
+			GUI.DrawTexture(new Rect(0, 140, originalWidth, 512), bgPause);
 			
 			if(GUI.Button(new Rect((150), 400, 199, 68), string.Empty, resumeButton)){
 				Time.timeScale = 1;
@@ -297,7 +297,7 @@ public class FPSInputController : MonoBehaviour {
 			}
 			
 			GUI.DrawTexture(new Rect(0, 0, originalWidth, originalHeight), bgGameOver);
-			GUI.DrawTexture(new Rect(0, 150, 1024, 512), missionTexture);
+			GUI.DrawTexture(new Rect(0, 150, originalWidth, 512), missionTexture);
 		
 			if(GUI.Button(new Rect((500), 400, 204, 68), string.Empty, restartButton)){
 				Time.timeScale = 1;
