@@ -152,8 +152,8 @@ public class FPSInputController : MonoBehaviour {
 		scale.x= Screen.width / originalWidth;
 		scale.y= Screen.height/ originalHeight;
 		scale.z= 1;
-		Matrix4x4 M =GUI.matrix;
-		// The previous matrix is kept in M and restored at the end of OnGUI so other GUI code is
+		Matrix4x4 svMat =GUI.matrix;
+		// The previous matrix is kept in svMat and restored at the end of OnGUI so other GUI code is
 		// not scaled.
 		GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity,scale);
 		
@@ -347,7 +347,7 @@ public class FPSInputController : MonoBehaviour {
 
 		
 		
-	GUI.matrix = M;
+	GUI.matrix = svMat;
 
 	}
 	
