@@ -10,7 +10,7 @@ public class Enemy : MonoBehaviour {
 	float elapsed;
 
 	void Update (){
-		if (FPSInputController.emeniesStartAttack) {
+		if (FPSInputController.enemiesStartAttack) {
 			FPSInputController.health -= damage * Time.deltaTime;
 		}
 		if (FPSInputController.startGame && elapsed < escapeTime) {

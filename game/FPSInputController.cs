@@ -46,7 +46,7 @@ public class FPSInputController : MonoBehaviour {
 	public GUIStyle menuButton, restartButton,resumeButton,nextButton,pauseButton;
 	public Texture bgGameOver, gameOverTexture, missionTexture, bgPause;
 	public GameObject enemyScript;
-	public static bool emeniesStartAttack;
+	public static bool enemiesStartAttack;
 	public GUIStyle enemiesStyle;
 	public Texture enemiesCountBackground;
 	public AudioClip playerDeathSound;
@@ -67,7 +67,7 @@ public class FPSInputController : MonoBehaviour {
 		// or ended state would stay frozen without this.
 		Time.timeScale = 1;
 		nextLevelOccur = false;
-		emeniesStartAttack = false;
+		enemiesStartAttack = false;
 		health = 200;
 		pause = false;
 		game_Over = false;
@@ -132,7 +132,7 @@ public class FPSInputController : MonoBehaviour {
 			foreach (Touch touch in Input.touches) {
 				if (touch.phase == TouchPhase.Began && btn_GUITexture.HitTest (touch.position)&&!game_Over&&!level_Complete&&!game_pause){
 					btn_GUITexture.texture=btn_Textures[1];
-					emeniesStartAttack = true;
+					enemiesStartAttack = true;
 				}
 				
 				if (touch.phase == TouchPhase.Ended&&!game_Over&&!level_Complete&&!game_pause){

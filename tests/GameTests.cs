@@ -251,7 +251,7 @@ public class GameTests {
 		AimAt(enemies[0], 5);
 		Run(Fire, "wait 0.5");
 		Assert.Equal(2, EnemyCounter.enemies);
-		Assert.True(FPSInputController.emeniesStartAttack);
+		Assert.True(FPSInputController.enemiesStartAttack);
 		AimAt(enemies[0]);
 		Assert.Contains("Enemy:1/2", Run(Fire));
 		Assert.Equal(1, EnemyCounter.enemies);
