@@ -8,8 +8,8 @@ using Object = UnityEngine.Object;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// The jobs of ../shared/JOBS.md, played from the start's own scenes with its commands as a player
-/// would, then the rules that they rest on.
+/// What the game does, played from the start's own scenes with its commands as a player would, then
+/// the rules that it rests on.
 /// </summary>
 public class GameTests {
 	const string Play = "tap 135 700", StartButton = "tap 770 530", Fire = "hold 936 661 0.1", Pause = "tap 974 200";
@@ -56,7 +56,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void Job1_OneSoundPlaysTheMusicAcrossLoads() {
+	public void OneSoundPlaysTheMusicAcrossLoads() {
 		Program.Boot(false);
 		string menu = Run("wait 1");
 		Sound sound = Sound.GetInstance();
@@ -81,7 +81,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void Job2_MainMenuSlidesInAndPlayLoadsTheLevelSelect() {
+	public void MainMenuSlidesInAndPlayLoadsTheLevelSelect() {
 		Program.Boot(false);
 		string start = Run("wait 0.6");
 		Assert.Contains("AdMob.RequestInterstitial", start);
@@ -100,7 +100,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void Job3_TwoMissionLevelSelectShowsItsStagesAndLoadsTheGame() {
+	public void TwoMissionLevelSelectShowsItsStagesAndLoadsTheGame() {
 		Program.Boot(true);
 		PlayerPrefs.SetInt("SelectLevel", 4);
 		string mission1 = Run("wait 1", Play);
@@ -135,7 +135,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void Job4_NineMissionLevelSelectStoresTheStageShowsAnAdAndLoadsTheGame() {
+	public void NineMissionLevelSelectStoresTheStageShowsAnAdAndLoadsTheGame() {
 		Program.Boot(false);
 		Run("wait 1", Play);
 		string locked = Run("tap 916 422");
@@ -170,7 +170,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void Job5_StageLoaderDestroysTheSoundAndKeepsOnlyTheSelectedStage() {
+	public void StageLoaderDestroysTheSoundAndKeepsOnlyTheSelectedStage() {
 		ToStage(3);
 		Assert.Null(GameObject.FindGameObjectWithTag("Sound"));
 		Assert.Equal(new[] { 3 }, Enumerable.Range(1, 8).Where(n => GameObject.Find("Stage" + n) != null));
@@ -188,14 +188,14 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void Job6_LoaderBoxAndMultiTouch() {
+	public void LoaderBoxAndMultiTouch() {
 		ToStage(1);
 		Assert.True(Input.multiTouchEnabled);
 		Assert.Contains("gui: Box (10, 10, 100, 90) Loader Menu", Run("send mobilebuttons Main"));
 	}
 
 	[Fact]
-	public void Job7_CharacterBarActivatesAnOpenCharacterOnly() {
+	public void CharacterBarActivatesAnOpenCharacterOnly() {
 		Assert.DoesNotContain("bgBottomBar", ToStage(2));
 		Run(StartButton, "tap 437 717");
 		Assert.Equal(2, ChangingPlayers.ActivePlayer);
@@ -214,7 +214,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void Job8_AdsOnEnteringAStage() {
+	public void AdsOnEnteringAStage() {
 		string enter = ToStage(1);
 		Assert.Contains("Chartboost.cacheInterstitial Default", enter);
 		Assert.Contains("AdMob.RequestNativeExpressAdView", enter);
@@ -225,7 +225,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void Job9_BriefThenStartShowsTheHud() {
+	public void BriefThenStartShowsTheHud() {
 		string brief = ToStage(2);
 		Assert.Contains("Clear out all enemies that", brief);
 		Assert.DoesNotContain("Enemy:", brief);
@@ -238,14 +238,14 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void Job10_DragOnTheLeftHalfTurnsTheView() {
+	public void DragOnTheLeftHalfTurnsTheView() {
 		Playing(1);
 		Assert.Contains("view: yaw -39 pitch -10", Run("drag 256 300 100 260"));
 		Assert.Contains("view: yaw -39 pitch -10", Run("drag 700 300 600 200"));
 	}
 
 	[Fact]
-	public void Job11_FireKillsTheEnemyInTheLineOfFire() {
+	public void FireKillsTheEnemyInTheLineOfFire() {
 		Playing(1);
 		Enemy[] enemies = Enemies();
 		AimAt(enemies[0], 5);
@@ -263,7 +263,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void Job12_ZoomTogglesAndStepsTheScope() {
+	public void ZoomTogglesAndStepsTheScope() {
 		Playing(1);
 		Assert.Contains("fov 25", Run("tap 90 665"));
 		Assert.Contains("fov 60", Run("tap 90 665"));
@@ -273,7 +273,7 @@ public class GameTests {
 	[Theory]
 	[InlineData(false, "Advertisement.Show", "HZVideoAd.show")]
 	[InlineData(true, "HZVideoAd.show", "Advertisement.Show")]
-	public void Job13_PauseFreezesTimeAndShowsAVideo(bool heyzapReady, string shown, string notShown) {
+	public void PauseFreezesTimeAndShowsAVideo(bool heyzapReady, string shown, string notShown) {
 		Playing(1);
 		HZVideoAd.available = heyzapReady;
 		try {
@@ -290,7 +290,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void Job14_EnemiesReachingTheNextSectorEndTheGame() {
+	public void EnemiesReachingTheNextSectorEndTheGame() {
 		ToStage(1);
 		string over = Run(StartButton, "wait 29", "wait 2", "wait 1");
 		Assert.Contains("Enemies Moved to Next Sector", over);
@@ -313,7 +313,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void Job15_VictoryAfterOneSecondThenNextUnlocksTheNextStage() {
+	public void VictoryAfterOneSecondThenNextUnlocksTheNextStage() {
 		Playing(1);
 		string kills = KillAll();
 		Assert.DoesNotContain("missionTexture", kills);
